@@ -74,4 +74,92 @@ namespace SydaTia.Game
             return map;
         }
     }
+    /// <summary>
+    /// Static table of value rows keyed by level rather than id, so each level may appear only
+    /// once.
+    /// </summary>
+    public static class TDValueTable
+    {
+        private static TDTableMetaData m_MetaData = null;
+        private static Dictionary<int, TDValue> m_DataCache = null;
+        private static List<TDValue> m_DataList = null;
+        private static DTableOnParse AfterParse = null;
+        public static TDTableMetaData metaData { get { return m_MetaData; } }
+
+        /// <summary>
+        /// Clears both caches, then rebuilds them in file order; dataList keeps that order.
+        /// </summary>
+        public static void Parse(byte[] fileData)
+        {
+            m_DataCache.Clear();
+            m_DataList.Clear();
+            DataStreamReader dataR = new DataStreamReader(fileData);
+            int rowCount = dataR.GetRowCount();
+            int[] filedIndex = dataR.GetFieldIndex(TDValue.GetFieldHeadIndex());
+            for (int i = 0; i < rowCount; ++i)
+            {
+                TDValue memberInstance = new TDValue();
+                memberInstance.ReadRow(dataR, filedIndex);
+                OnAddRow(memberInstance);
+                memberInstance.Reset();
+                CompleteRowAdd(memberInstance);
+            }
+            Log.i(string.Format("Parse Success TDValue"));
+        }
+        private static void OnAddRow(TDValue memberInstance)
+        {
+            // The level is the key; a repeated level keeps the first row and logs an error.
+            int key = memberInstance.level;
+            if (m_DataCache.ContainsKey(key))
+            {
+                Log.e(string.Format("Invaild,  TDValueTable Id already exists {0}", key));
+                return;
+            }
+            m_DataCache.Add(key, memberInstance);
+            m_DataList.Add(memberInstance);
+        }
+        private static void CompleteRowAdd(TDValue tdData)
+        {
+        }
+        public static void Reload(byte[] fileData)
+        {
+            Parse(fileData);
+        }
+        public static int count
+        {
+            get
+            {
+                return m_DataCache.Count;
+            }
+        }
+        public static List<TDValue> dataList
+        {
+            get
+            {
+                return m_DataList;
+            }
+        }
+        /// <summary>
+        /// Looks up by level and returns null, with a warning, when that level has no row.
+        /// </summary>
+        public static TDValue GetData(int key)
+        {
+            if (m_DataCache.ContainsKey(key))
+            {
+                return m_DataCache[key];
+            }
+            Log.w(string.Format("Can't find key {0} in TDValue", key));
+            return null;
+        }
+        static TDValueTable() {
+            if (AfterParse == null)
+            {
+                AfterParse = new DTableOnParse(Parse);
+            }
+            m_MetaData = new TDTableMetaData(AfterParse, "Value");
+            m_DataCache = new Dictionary<int, TDValue>();
+            m_DataList = new List<TDValue>();
+		}
+
+    }
 }
