@@ -18,6 +18,10 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> s_Messages = new Dictionary<(Type, string), MethodInfo>();
         private static bool s_TapPending;
         internal static bool s_Tapped;
+        internal static bool s_InFrame;
+        internal static readonly List<Object> s_Doomed = new List<Object>();
+        // The clock in double, as Unity keeps it, so that a wait of 1 s at 30 frames a second ends after 30 frames.
+        private static double s_Clock;
 
         /// <summary>
         /// Runs one frame: time moves on by dt, Start then Update of every live behaviour, then the coroutines.
@@ -25,10 +29,31 @@ namespace UnityEngine
         public static void Frame(float dt = 1f / 30f)
         {
             Time.deltaTime = dt;
-            Time.time += dt;
+            s_Clock += dt;
+            Time.time = (float)s_Clock;
             Time.frameCount++;
             s_Tapped = s_TapPending;
             s_TapPending = false;
+            s_InFrame = true;
+            try
+            {
+                RunFrame();
+            }
+            finally
+            {
+                // Objects destroyed during the frame go at its end, as in Unity.
+                s_InFrame = false;
+                s_Tapped = false;
+                foreach (Object obj in s_Doomed.ToArray())
+                {
+                    Object.Destroy(obj);
+                }
+                s_Doomed.Clear();
+            }
+        }
+
+        private static void RunFrame()
+        {
             MonoBehaviour[] behaviours = s_Behaviours.ToArray();
             foreach (MonoBehaviour mb in behaviours)
             {
@@ -47,12 +72,11 @@ namespace UnityEngine
             }
             foreach (Coroutine co in s_Coroutines.ToArray())
             {
-                if (s_Coroutines.Contains(co) && Time.time >= co.m_WakeTime)
+                if (s_Coroutines.Contains(co) && s_Clock >= co.m_WakeTime)
                 {
                     Step(co);
                 }
             }
-            s_Tapped = false;
         }
 
         /// <summary>
@@ -91,6 +115,8 @@ namespace UnityEngine
             s_Objects.Clear();
             s_Behaviours.Clear();
             s_Coroutines.Clear();
+            s_Doomed.Clear();
+            s_Clock = 0;
             Time.time = 0;
             Time.deltaTime = 0;
             Time.frameCount = 0;
@@ -152,7 +178,7 @@ namespace UnityEngine
                     continue;
                 }
                 WaitForSeconds wait = top.Current as WaitForSeconds;
-                co.m_WakeTime = wait != null ? Time.time + wait.m_Seconds : Time.time;
+                co.m_WakeTime = wait != null ? s_Clock + wait.m_Seconds : s_Clock;
                 return;
             }
             s_Coroutines.Remove(co);

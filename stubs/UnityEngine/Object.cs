@@ -58,12 +58,18 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Removes a GameObject with its children, or a component from its GameObject, at once.
+        /// Removes a GameObject with its children, or a component from its GameObject: at the end
+        /// of the frame when called during one, as in Unity, otherwise at once.
         /// </summary>
         public static void Destroy(Object obj)
         {
             if (obj == null)
             {
+                return;
+            }
+            if (Host.s_InFrame)
+            {
+                Host.s_Doomed.Add(obj);
                 return;
             }
             if (obj is GameObject go)
@@ -312,7 +318,7 @@ namespace UnityEngine
     public class Coroutine
     {
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
-        internal float m_WakeTime;
+        internal double m_WakeTime;
         internal MonoBehaviour m_Owner;
     }
 
