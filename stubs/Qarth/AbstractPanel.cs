@@ -57,15 +57,11 @@ namespace Qarth
                 return;
             }
             m_Depends.Add(id);
-            UIMgr.S.ChangeDependCount(id, 1);
         }
 
         protected void CloseDependPanel(EngineUI id)
         {
-            if (m_Depends.Remove(id))
-            {
-                UIMgr.S.ChangeDependCount(id, -1);
-            }
+            m_Depends.Remove(id);
         }
 
         internal void DoUIInit()
@@ -91,13 +87,6 @@ namespace Qarth
         {
             m_Closed = true;
             OnClose();
-        }
-
-        internal List<EngineUI> ReleaseDepends()
-        {
-            List<EngineUI> held = new List<EngineUI>(m_Depends);
-            m_Depends.Clear();
-            return held;
         }
     }
 

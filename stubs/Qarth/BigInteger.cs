@@ -24,46 +24,26 @@ namespace Qarth
         }
 
         /// <summary>
-        /// Decimal digits with an optional sign; a number with a fraction keeps its whole part.
-        /// Anything else is logged and reads as 0.
+        /// Decimal digits with an optional sign; anything else is logged and reads as 0.
         /// </summary>
         public BigInteger(string value)
         {
-            string text = value == null ? "" : value.Trim();
-            System.Numerics.BigInteger parsed;
-            decimal dec;
-            if (System.Numerics.BigInteger.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out parsed))
-            {
-                m_Value = parsed;
-            }
-            else if (decimal.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out dec))
-            {
-                m_Value = new System.Numerics.BigInteger(decimal.Truncate(dec));
-            }
-            else
+            if (!System.Numerics.BigInteger.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out m_Value))
             {
                 Log.e(string.Format("BigInteger: '{0}' is not a number", value));
             }
         }
 
         public static BigInteger operator +(BigInteger a, BigInteger b) { return new BigInteger(a.m_Value + b.m_Value); }
-        public static BigInteger operator -(BigInteger a, BigInteger b) { return new BigInteger(a.m_Value - b.m_Value); }
         public static BigInteger operator *(BigInteger a, BigInteger b) { return new BigInteger(a.m_Value * b.m_Value); }
         public static BigInteger operator /(BigInteger a, BigInteger b) { return new BigInteger(a.m_Value / b.m_Value); }
-        public static BigInteger operator +(BigInteger a, long b) { return new BigInteger(a.m_Value + b); }
-        public static BigInteger operator -(BigInteger a, long b) { return new BigInteger(a.m_Value - b); }
         public static BigInteger operator *(BigInteger a, long b) { return new BigInteger(a.m_Value * b); }
-        public static BigInteger operator /(BigInteger a, long b) { return new BigInteger(a.m_Value / b); }
         public static BigInteger operator -(BigInteger a) { return new BigInteger(-a.m_Value); }
 
         public static bool operator <(BigInteger a, BigInteger b) { return a.m_Value < b.m_Value; }
         public static bool operator >(BigInteger a, BigInteger b) { return a.m_Value > b.m_Value; }
         public static bool operator <=(BigInteger a, BigInteger b) { return a.m_Value <= b.m_Value; }
         public static bool operator >=(BigInteger a, BigInteger b) { return a.m_Value >= b.m_Value; }
-        public static bool operator <(BigInteger a, long b) { return a.m_Value < b; }
-        public static bool operator >(BigInteger a, long b) { return a.m_Value > b; }
-        public static bool operator <=(BigInteger a, long b) { return a.m_Value <= b; }
-        public static bool operator >=(BigInteger a, long b) { return a.m_Value >= b; }
 
         public override string ToString()
         {

@@ -19,7 +19,6 @@ namespace Qarth
     public class UIMgr : TMonoSingleton<UIMgr>
     {
         private Dictionary<string, AbstractPanel> m_Panels = new Dictionary<string, AbstractPanel>();
-        private Dictionary<EngineUI, int> m_DependCount = new Dictionary<EngineUI, int>();
 
         /// <summary>
         /// Opens the panel of uiID: an open one gets OnPanelOpen(args) again; otherwise the
@@ -80,15 +79,6 @@ namespace Qarth
             }
         }
 
-        /// <summary>
-        /// How many open panels hold the depend panel id open.
-        /// </summary>
-        public int GetDependPanelCount(EngineUI id)
-        {
-            int count;
-            return m_DependCount.TryGetValue(id, out count) ? count : 0;
-        }
-
         internal void ClosePanel(AbstractPanel panel)
         {
             AbstractPanel open;
@@ -97,16 +87,7 @@ namespace Qarth
                 m_Panels.Remove(panel.uiName);
             }
             panel.DoClose();
-            foreach (EngineUI id in panel.ReleaseDepends())
-            {
-                ChangeDependCount(id, -1);
-            }
             UnityEngine.Object.Destroy(panel.gameObject);
-        }
-
-        internal void ChangeDependCount(EngineUI id, int delta)
-        {
-            m_DependCount[id] = Math.Max(0, GetDependPanelCount(id) + delta);
         }
 
         private AbstractPanel FindPanel(string name)
