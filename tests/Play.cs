@@ -29,7 +29,12 @@ namespace Tests
 
         public static void Run(float seconds)
         {
-            for (float t = 0; t < seconds; t += Dt)
+            Frames((int)Math.Ceiling(seconds / Dt - 1e-3));
+        }
+
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++)
             {
                 Host.Frame(Dt);
             }

@@ -13,14 +13,6 @@ namespace Tests
     {
         private static GameData Data { get { return DataClassHandler<GameData>.data; } }
 
-        private static void Frames(int n)
-        {
-            for (int i = 0; i < n; i++)
-            {
-                Host.Frame(Play.Dt);
-            }
-        }
-
         private static int Count(string text, string part)
         {
             return Regex.Matches(text, Regex.Escape(part)).Count;
@@ -32,7 +24,7 @@ namespace Tests
             GameCtrl game = Play.Start();
             game.Check2FloorCreat(); // the mower, so that no popup stops the second sweep
             game.Skill002();
-            Frames(90);
+            Play.Frames(90);
             int cut = game.DeathGrass.transform.childCount;
             Assert.True(cut > 0);
             Assert.Equal(625, game.GrassRoot.transform.childCount + cut);
@@ -41,16 +33,16 @@ namespace Tests
             Assert.Equal((3 * cut).ToString(), PlayerInfoMgr.playerCoins.ToString());
             Assert.Equal(1, game.Skill2);
 
-            Frames(95);
+            Play.Frames(95);
             Assert.Equal(1, Data.GetCurMissionNum());
             Assert.NotNull(GameObject.Find("Lazer1(Clone)"));
-            Frames(215);
+            Play.Frames(215);
             Assert.Equal(2, Data.GetCurMissionNum());
             Assert.Equal(0, game.Skill2);
             Assert.False(game.SkillExcute);
             Assert.Null(GameObject.Find("Lazer(Clone)"));
             Assert.Null(GameObject.Find("Lazer1(Clone)"));
-            Frames(240);
+            Play.Frames(240);
             Assert.Equal(2, Data.GetCurMissionNum());
         }
 
@@ -61,23 +53,23 @@ namespace Tests
             string output = Play.Output(game.Skill001);
             Assert.Contains("[Analytics] Skill 001", output);
             // cooldown 0.15 s: a shot every 5 frames (0.2 s would be every 6)
-            Frames(30);
+            Play.Frames(30);
             Assert.Equal(6, game.DeathGrass.transform.childCount);
             Assert.True(game.MainShooter.IsAuto);
             Assert.Equal(0.15f, game.MainShooter.CDTime);
 
-            Frames(30 * game.SkillCDList[0]);
+            Play.Frames(30 * game.SkillCDList[0]);
             Assert.False(game.MainShooter.IsAuto);
             Assert.Equal(0.2f, game.MainShooter.CDTime);
             int cut = game.DeathGrass.transform.childCount;
-            Frames(30);
+            Play.Frames(30);
             Assert.Equal(cut, game.DeathGrass.transform.childCount);
 
             game.Skill001();
-            Frames(5);
+            Play.Frames(5);
             game.StopSkill();
             cut = game.DeathGrass.transform.childCount;
-            Frames(30);
+            Play.Frames(30);
             Assert.False(game.MainShooter.IsAuto);
             Assert.Equal(0, game.Skill1);
             Assert.Equal(cut, game.DeathGrass.transform.childCount);
@@ -89,11 +81,11 @@ namespace Tests
             GameCtrl game = Play.Start();
             GameObject floor = game.Floor;
             game.Skill003(2f, true);
-            Frames(1);
+            Play.Frames(1);
             Assert.Equal(2f, game.AddPer);
             Assert.Same(floor, game.Floor);
             Assert.Equal(0, Data.myAchievementData.GetValue(1));
-            Frames(60);
+            Play.Frames(60);
             Assert.Equal(0f, game.AddPer);
             Assert.Equal(0, game.Skill3);
 
@@ -101,13 +93,13 @@ namespace Tests
             Assert.NotSame(floor, game.Floor);
             Assert.True(floor == null);
             Assert.Equal(1, Data.myAchievementData.GetValue(1));
-            Frames(1);
+            Play.Frames(1);
             Assert.Equal(1, game.Skill3);
             // a tapped shot now pays 3 tufts x (AddPer 2 + 1)
             Host.Tap();
-            Frames(1);
+            Play.Frames(1);
             Assert.Equal("9", PlayerInfoMgr.playerCoins.ToString());
-            Frames(60);
+            Play.Frames(60);
             Assert.Equal(0f, game.AddPer);
         }
 
@@ -121,9 +113,9 @@ namespace Tests
             Assert.Equal("Weapon_" + TDWeaponTable.GetData(3).modelID + "(Clone)", game.MainShooter.m_Model.name);
             GameObject effect = GameObject.Find("Skill(Clone)");
             Assert.Equal(new Vector3(0, 0.5f, -8.5f), effect.transform.position);
-            Frames(25);
+            Play.Frames(25);
             Assert.False(effect == null);
-            Frames(10);
+            Play.Frames(10);
             Assert.True(effect == null);
         }
 
@@ -139,9 +131,9 @@ namespace Tests
             Assert.False(game.GamingPanel.TapPowerTips.activeSelf);
             Assert.Null(game.CheckTapPowerFunc);
 
-            Frames(140);
+            Play.Frames(140);
             Assert.Equal(0, Count(Play.Output(game.TipToLevelUp2Atr), msg));
-            Frames(12);
+            Play.Frames(12);
             Assert.Equal(1, Count(Play.Output(game.TipToLevelUp2Atr), msg));
             Assert.True(game.GamingPanel.TapPowerTips.activeSelf);
         }
@@ -170,7 +162,7 @@ namespace Tests
             Transform two = garden.GetChild(2);
             Assert.True(two.gameObject.activeSelf);
             Assert.Equal(1f, two.localPosition.y);
-            Frames(25);
+            Play.Frames(25);
             Assert.Equal(0f, two.localPosition.y);
 
             game.ExitGardenSystem();
@@ -187,9 +179,9 @@ namespace Tests
             game.FreeLevelUpDown();
             Assert.False(game.IsCanFreeLevelUp);
             // 90 - 1 at once, then 1 a second down to 0: 89 s
-            Frames(30 * 89 - 1);
+            Play.Frames(30 * 89 - 1);
             Assert.False(game.IsCanFreeLevelUp);
-            Frames(1);
+            Play.Frames(1);
             Assert.True(game.IsCanFreeLevelUp);
             Assert.Equal(90f, game.sumTime);
         }
@@ -204,7 +196,7 @@ namespace Tests
             game.InitShooterCount(200);
             Assert.Equal(250, game.MainShooter.LastCount);
             Assert.Equal(250, Data.CurShooterCount);
-            Frames(1);
+            Play.Frames(1);
             Assert.Equal(1, game.DeathGrass.transform.childCount);
             Assert.Equal(249, Data.CurShooterCount);
         }
