@@ -1,6 +1,6 @@
 // The host's part: what the Unity player does for this game. It puts the start object (GameplayMgr) in the
 // scene, runs frames for the game seconds given on the command line, taps the screen now and then, and at
-// the end prints what the screen would show.
+// the end prints what the screen would show. When the mower claim is up, it presses Claim as a player would.
 using System;
 using Qarth;
 using SydaTia.Game;
@@ -22,6 +22,12 @@ namespace Example
                     Host.Tap();
                 }
                 Host.Frame(dt);
+                // The player claims the mower when the game offers it.
+                AbstractPanel claim = TMonoSingleton<UIMgr>.S.FindPanel(UIID.Floor2CreatPanel);
+                if (claim != null)
+                {
+                    Host.Press(claim.GetComponentInChildren<UnityEngine.UI.Button>());
+                }
             }
             GameCtrl game = TMonoSingleton<GameCtrl>.S;
             Console.WriteLine("Coins: {0}  Mission: {1}  Ground: {2}", PlayerInfoMgr.playerCoins, game.TDMission.id, DataClassHandler<GameData>.data.GetGroundLv());

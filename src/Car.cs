@@ -61,12 +61,21 @@ namespace SydaTia.Game
         }
 
         /// <summary>
-        /// Called each frame: moves on by the tiles due this frame, cutting each.
+        /// Called each frame: moves on by the tiles due this frame, cutting each, or moves the
+        /// level on once the grid is cleared.
         /// </summary>
         public void UpdateCheck()
         {
             if (!m_IsRunning || m_Model == null)
             {
+                return;
+            }
+
+            // Once the grid is cleared, the chest included, the level moves on.
+            GameCtrl game = TMonoSingleton<GameCtrl>.S;
+            if (game.GrassRoot != null && game.GrassRoot.transform.childCount <= 0)
+            {
+                game.UpGround2Creat();
                 return;
             }
 

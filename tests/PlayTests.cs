@@ -87,7 +87,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ClearingMissionOneOpensTheMowerClaimThatMakesTheMower()
+        public void ClearingMissionOneOpensTheMowerClaimThenEachClearedGridMovesOn()
         {
             GameCtrl game = Play.Start();
             int unlockSent = 0;
@@ -119,6 +119,31 @@ namespace Tests
             Assert.Contains(0, Data.mowerData.unlockIds);
             Assert.Null(TMonoSingleton<UIMgr>.S.FindPanel(UIID.Floor2CreatPanel));
             Assert.True(game.IsCanUpdate);
+
+            // from then on each cleared grid moves on: mission 2 by taps and the mower, mission 3
+            // (with a chest) by the mower alone, which leaves the chest to a tap
+            typeof(GameCtrl).GetField("NextBoxCount", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(game, 3);
+            int floor = Data.BoxData.GetCurFloor();
+            for (int i = 0; i < 9000 && game.TDMission.id == 2; i++)
+            {
+                Host.Tap();
+                Host.Frame(Play.Dt);
+            }
+            Assert.Equal(3, game.TDMission.id);
+            Assert.Equal(floor + 1, Data.BoxData.GetCurFloor());
+            Assert.NotNull(Box(game));
+            Assert.Equal(626, game.GrassRoot.transform.childCount); // 625 tiles and the chest
+
+            Play.Run(135f);
+            Assert.Equal(3, game.TDMission.id);
+            Assert.Equal(1, game.GrassRoot.transform.childCount);
+            Assert.NotNull(Box(game));
+            Host.Tap();
+            Play.Frames(2);
+            Assert.Equal(4, game.TDMission.id);
+            Assert.Equal(floor + 2, Data.BoxData.GetCurFloor());
+            Assert.Null(Box(game));
+            Assert.Equal(625, game.GrassRoot.transform.childCount);
         }
 
         [Fact]
