@@ -147,9 +147,9 @@ namespace SydaTia.Game
         {
             bool flag = false;
             // An integer roll from 1 to 100 gives a Target% chance. For example, a Target of 30 is
-            // true for rolls 1 to 29, which is 29%.
+            // true for rolls 1 to 30, which is 30%.
             float floot = UnityEngine.Random.Range(1, 101);
-            if (floot < Target)
+            if (floot <= Target)
             {
                 flag = true;
             }
@@ -543,6 +543,8 @@ namespace SydaTia.Game
                 LawnMower.Init();
             }
 
+            foreach (Material mat in Floor.transform.GetChild(1).gameObject.GetComponent<Renderer>().materials)
+                UnityEngine.Object.Destroy(mat);
             DestroyObj(Floor);
             DestroyObj(DeathGrass);
 
@@ -557,6 +559,7 @@ namespace SydaTia.Game
             Texture FloorTex = UnityExtensions.LoadTextureRes(FloorTexName);
             Material FloorMat = new Material(Shader.Find("Standard"));
             Floor.transform.GetChild(1).gameObject.GetComponent<Renderer>().materials[0].SetTexture("_MainTex", FloorTex);
+            UnityEngine.Object.Destroy(FloorMat);
             CreatGrass(true);
 
             ProcessFunction pf = new ProcessFunction(0f, 0f, 1f, 1f, (float t) =>
@@ -595,7 +598,7 @@ namespace SydaTia.Game
             {
                 if (GrassSkill003RootList[i] == null)
                 {
-                    GrassSkill003RootList.RemoveAt(i);
+                    GrassSkill003RootList.RemoveAt(i--);
                 }
                 else
                 {
@@ -604,6 +607,8 @@ namespace SydaTia.Game
                 }
             }
 
+            foreach (Material mat in Floor.transform.GetChild(1).gameObject.GetComponent<Renderer>().materials)
+                UnityEngine.Object.Destroy(mat);
             DestroyObj(Floor);
             DestroyObj(DeathGrass);
 
@@ -637,6 +642,7 @@ namespace SydaTia.Game
             }
 
             Floor.transform.GetChild(1).gameObject.GetComponent<Renderer>().materials[0].SetTexture("_MainTex", FloorTex);
+            UnityEngine.Object.Destroy(FloorMat);
 
             CreatGrass(true);
 
@@ -677,7 +683,7 @@ namespace SydaTia.Game
             {
                 Effect = UnityExtensions.LoadRes("TapEffect");
                 TapEffectList.Add(Effect);
-                Effect.transform.SetParent(CoinEffectRoot.transform);
+                Effect.transform.SetParent(TapEffectRoot.transform);
                 Effect.transform.localPosition = Vector3.zero;
                 Effect.transform.localRotation = Quaternion.Euler(Vector3.zero);
             }
@@ -786,6 +792,8 @@ namespace SydaTia.Game
                 GrassSkill003RootList.Add(GrassSkill003Root.transform.GetChild(i).gameObject);
             }
 
+            foreach (Material mat in Floor.transform.GetChild(1).gameObject.GetComponent<Renderer>().materials)
+                UnityEngine.Object.Destroy(mat);
             DestroyObj(Floor);
             DestroyObj(DeathGrass);
 
@@ -819,6 +827,7 @@ namespace SydaTia.Game
             }
 
             Floor.transform.GetChild(1).gameObject.GetComponent<Renderer>().materials[0].SetTexture("_MainTex", FloorTex);
+            UnityEngine.Object.Destroy(FloorMat);
 
             CreatGrass(true);
 
@@ -1013,7 +1022,7 @@ namespace SydaTia.Game
         /// </summary>
         public void CreatGrass(bool flag = false)
         {
-            SkinAdd = 1;
+            SkinAdd = DataClassHandler<GameData>.data.skinData.GetSkinLvlData(DataClassHandler<GameData>.data.skinData.usingId).lvl * 0.1f + 1;
 
             if (GamingPanel != null)
             {
@@ -1279,8 +1288,7 @@ namespace SydaTia.Game
             Qarth.BigInteger gs = bs * gv;
             Qarth.BigInteger cn = gs * num;
             // The multiplier is rounded to a whole number with "f0". For example AddPer 2 plus
-            // SkinAdd 1 gives 3. CreatGrass resets SkinAdd to 1, so the skin bonus from InitMgr
-            // only lasts until the first grid is built.
+            // SkinAdd 1 gives 3. CreatGrass sets SkinAdd from the skin in use for each grid.
             Qarth.BigInteger mult = new Qarth.BigInteger((AddPer + SkinAdd).ToString("f0"));
 
             Qarth.BigInteger pl = new Qarth.BigInteger(TDGardenTable.GetData(DataClassHandler<GameData>.data.gardenData.GardenLevel).value);
@@ -1562,7 +1570,7 @@ namespace SydaTia.Game
 
             }, () => {
                 //释放技能3的锄草 
-                for (int i = 0; i < Skill003EffectInUse.Count; i++)
+                while (Skill003EffectInUse.Count > 0)
                 {
                     Skill003EffectInUse[0].gameObject.SetActive(false);
                     Skill003EffectInUse.RemoveAt(0);

@@ -73,7 +73,7 @@ namespace Tests
         [Fact]
         public void GamingSkinPanelListsSkinsAndUsesUnlocksAndUpgradesThem()
         {
-            Play.Start();
+            GameCtrl game = Play.Start();
             GameData.SkinData skins = DataClassHandler<GameData>.data.skinData;
             UIMgr ui = TMonoSingleton<UIMgr>.S;
             ui.OpenTopPanel(UIID.GamingSkinPanel);
@@ -145,6 +145,13 @@ namespace Tests
             Assert.NotNull(ui.FindPanel(UIID.GamingSkinPanel));
             Play.Run(0.3f);
             Assert.Null(ui.FindPanel(UIID.GamingSkinPanel));
+
+            // the next grid pays the skin's x2.0: 3 tufts x 2
+            game.ChangeFloor(DataClassHandler<GameData>.data.GetGroundLv());
+            BigInteger before = PlayerInfoMgr.playerCoins;
+            Host.Tap();
+            Play.Frames(1);
+            Assert.Equal("6", (PlayerInfoMgr.playerCoins + -before).ToString());
         }
 
         [Fact]

@@ -99,8 +99,17 @@ namespace Tests
             Host.Tap();
             Play.Frames(1);
             Assert.Equal("9", PlayerInfoMgr.playerCoins.ToString());
+            // several effects in use: the end of the time releases every one of them
+            GameObject[] inUse = game.GrassSkill003RootList.Take(4).ToArray();
+            foreach (GameObject e in inUse)
+            {
+                e.SetActive(true);
+                game.Skill003EffectInUse.Add(e);
+            }
             Play.Frames(60);
             Assert.Equal(0f, game.AddPer);
+            Assert.Empty(game.Skill003EffectInUse);
+            Assert.All(inUse, e => Assert.False(e.activeSelf));
         }
 
         [Fact]
