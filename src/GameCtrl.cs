@@ -124,7 +124,7 @@ namespace SydaTia.Game
         private ProcessFunction Skill002PF;
         private ProcessFunction Skill002PFSub;
         private ProcessFunction Skill003PF;
-        private Ray Skll002ray;
+        private Ray Skill002Ray;
 
         private bool isSkill003;
         public string FloorTexName;
@@ -148,8 +148,8 @@ namespace SydaTia.Game
             bool flag = false;
             // An integer roll from 1 to 100 gives a Target% chance. For example, a Target of 30 is
             // true for rolls 1 to 30, which is 30%.
-            float floot = UnityEngine.Random.Range(1, 101);
-            if (floot <= Target)
+            float roll = UnityEngine.Random.Range(1, 101);
+            if (roll <= Target)
             {
                 flag = true;
             }
@@ -460,7 +460,7 @@ namespace SydaTia.Game
         /// <summary>
         /// 判断目前的草堆是否超过总共数量的80%，超过不创建
         /// </summary>
-        public bool IsOverEightPerCent()
+        public bool IsOverEightyPerCent()
         {
             bool flag = false;
             if(GrassRoot != null)
@@ -1075,7 +1075,7 @@ namespace SydaTia.Game
             // Grass spacing shrinks as the mission size grows: size 17 gives 0.5, size 27 gives
             // 0.5 - 10 * 0.0176 = 0.324. The same spacing sets each grass collider and the chest
             // position, so all three stay on one grid.
-            float GRASSTANCE = 0.5f - (size - 17) * 0.0176f;
+            float grassSpacing = 0.5f - (size - 17) * 0.0176f;
             GrassRoot.transform.localPosition = new Vector3(0.46f, 0.5f, 0.46f);
 
             Vector2 result = new Vector2();
@@ -1103,25 +1103,25 @@ namespace SydaTia.Game
                     }
 
                     BoxModel.transform.SetParent(GrassRoot.transform);
-                    BoxModel.transform.localPosition = new Vector3(result.x * GRASSTANCE, 0, (result.y) * GRASSTANCE);
+                    BoxModel.transform.localPosition = new Vector3(result.x * grassSpacing, 0, (result.y) * grassSpacing);
                     BoxModel.transform.localScale = Vector3.one * 0.8f;
                     BoxModel.transform.localRotation = Quaternion.Euler(new Vector3(0, 45, 0));
                 }
             }
 
-            int wucount = 0;
+            int grassCount = 0;
             for (int i = 0; i < 25; i++)    //横向 x
             {
                 for (int j = 0; j < 25; j++)    //纵向 z
                 {
-                    wucount++;
+                    grassCount++;
                     GameObject obj = null;
                     obj = UnityExtensions.LoadRes(GrassModelID);
 
                     // Every 20th grass of the 625 gets a skill-3 effect on boss levels or while
                     // skill-3 time remains, but only when flag is true. That makes 31 effects per
                     // grid, under the 35 pooled in InitMgr.
-                    if ((((IsBossLevel && wucount % 20 == 0) && flag != false)) || ((DataClassHandler<GameData>.data.GetSkill003DurTime() > 0 && wucount % 20 == 0)  && flag != false))
+                    if ((((IsBossLevel && grassCount % 20 == 0) && flag != false)) || ((DataClassHandler<GameData>.data.GetSkill003DurTime() > 0 && grassCount % 20 == 0)  && flag != false))
                     {
                         GameObject Effect = GetSkill003GrassEffect();
                         Effect.SetActive(true);
@@ -1129,9 +1129,9 @@ namespace SydaTia.Game
                         //特效加入存储的父节点 便于技能三释放时 清除这部分的资源
                         Effect.transform.SetParent(obj.transform.GetChild(0));
                     }
-                    obj.GetComponent<BoxCollider>().size = new Vector3(GRASSTANCE, 2, GRASSTANCE);
+                    obj.GetComponent<BoxCollider>().size = new Vector3(grassSpacing, 2, grassSpacing);
                     obj.transform.SetParent(GrassRoot.transform);
-                    obj.transform.localPosition = new Vector3(i * GRASSTANCE, 0, j * GRASSTANCE);
+                    obj.transform.localPosition = new Vector3(i * grassSpacing, 0, j * grassSpacing);
                     obj.transform.localRotation = Quaternion.Euler(0, 0, 0);
                     Count++;
                     // Models other than "Grass" get a random yaw and show exactly one of their
@@ -1417,12 +1417,12 @@ namespace SydaTia.Game
                         Lazer.transform.localRotation = Quaternion.Euler(start);
                         Lazer1.transform.localRotation = Quaternion.Euler(end);
                         //产生光柱
-                        Skll002ray = new Ray(Lazer1.transform.position, Lazer1.transform.GetChild(0).transform.position);
+                        Skill002Ray = new Ray(Lazer1.transform.position, Lazer1.transform.GetChild(0).transform.position);
 
                         RaycastHit[] hit;
 
                         // The sweep ray hits only the Grass and Box layers and reaches 20 units.
-                        hit = Physics.RaycastAll(Skll002ray, 20, 1 << LayerMask.NameToLayer("Grass") | 1 << LayerMask.NameToLayer("Box"));
+                        hit = Physics.RaycastAll(Skill002Ray, 20, 1 << LayerMask.NameToLayer("Grass") | 1 << LayerMask.NameToLayer("Box"));
 
                         for (int i = 0; i < hit.Length; i++)
                         {

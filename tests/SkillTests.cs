@@ -239,15 +239,15 @@ namespace Tests
         }
 
         [Fact]
-        public void IsOverEightPerCentAtFiveHundredTiles()
+        public void IsOverEightyPerCentAtFiveHundredTiles()
         {
             GameCtrl game = Play.Start();
             Transform root = game.GrassRoot.transform;
-            Assert.True(game.IsOverEightPerCent());
+            Assert.True(game.IsOverEightyPerCent());
             while (root.childCount > 500) Shooter.Cut(root.GetChild(0));
-            Assert.True(game.IsOverEightPerCent());
+            Assert.True(game.IsOverEightyPerCent());
             Shooter.Cut(root.GetChild(0));
-            Assert.False(game.IsOverEightPerCent());
+            Assert.False(game.IsOverEightyPerCent());
         }
 
         [Fact]
