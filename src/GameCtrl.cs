@@ -289,8 +289,7 @@ namespace SydaTia.Game
 
             for (int i = 0;i < 35;i ++)
             {
-                GameObject Effect = null;
-                Effect = UnityExtensions.LoadRes("Skill003GrassEffect");
+                GameObject Effect = UnityExtensions.LoadRes("Skill003GrassEffect");
                 GrassSkill003RootList.Add(Effect);
                 Effect.transform.SetParent(GrassSkill003Root.transform);
                 Effect.transform.localPosition = Vector3.zero;
@@ -381,9 +380,7 @@ namespace SydaTia.Game
         /// </summary>
         public string GetMainShooterSpeed()
         {
-            string MainShooterSpeed = null;
-            MainShooterSpeed = MainShooter.ShootSpeed.ToString();
-            return MainShooterSpeed;
+            return MainShooter.ShootSpeed.ToString();
         }
 
         /// <summary>
@@ -602,7 +599,7 @@ namespace SydaTia.Game
                 }
                 else
                 {
-                    GrassSkill003RootList[i].gameObject.SetActive(false);
+                    GrassSkill003RootList[i].SetActive(false);
                     GrassSkill003RootList[i].transform.SetParent(GrassSkill003Root.transform);
                 }
             }
@@ -1103,7 +1100,7 @@ namespace SydaTia.Game
                     }
 
                     BoxModel.transform.SetParent(GrassRoot.transform);
-                    BoxModel.transform.localPosition = new Vector3(result.x * grassSpacing, 0, (result.y) * grassSpacing);
+                    BoxModel.transform.localPosition = new Vector3(result.x * grassSpacing, 0, result.y * grassSpacing);
                     BoxModel.transform.localScale = Vector3.one * 0.8f;
                     BoxModel.transform.localRotation = Quaternion.Euler(new Vector3(0, 45, 0));
                 }
@@ -1115,13 +1112,12 @@ namespace SydaTia.Game
                 for (int j = 0; j < 25; j++)    //纵向 z
                 {
                     grassCount++;
-                    GameObject obj = null;
-                    obj = UnityExtensions.LoadRes(GrassModelID);
+                    GameObject obj = UnityExtensions.LoadRes(GrassModelID);
 
                     // Every 20th grass of the 625 gets a skill-3 effect on boss levels or while
                     // skill-3 time remains, but only when flag is true. That makes 31 effects per
                     // grid, under the 35 pooled in InitMgr.
-                    if ((((IsBossLevel && grassCount % 20 == 0) && flag != false)) || ((DataClassHandler<GameData>.data.GetSkill003DurTime() > 0 && grassCount % 20 == 0)  && flag != false))
+                    if ((IsBossLevel && grassCount % 20 == 0 && flag) || (DataClassHandler<GameData>.data.GetSkill003DurTime() > 0 && grassCount % 20 == 0 && flag))
                     {
                         GameObject Effect = GetSkill003GrassEffect();
                         Effect.SetActive(true);
@@ -1417,7 +1413,7 @@ namespace SydaTia.Game
                         Lazer.transform.localRotation = Quaternion.Euler(start);
                         Lazer1.transform.localRotation = Quaternion.Euler(end);
                         //产生光柱
-                        Skill002Ray = new Ray(Lazer1.transform.position, Lazer1.transform.GetChild(0).transform.position);
+                        Skill002Ray = new Ray(Lazer1.transform.position, Lazer1.transform.GetChild(0).position);
 
                         RaycastHit[] hit;
 
@@ -1466,7 +1462,6 @@ namespace SydaTia.Game
                                 if (Effect != null)
                                 {
                                     Effect.SetActive(true);
-                                    int index = TDGroundTable.GetData(DataClassHandler<GameData>.data.GetGroundLv()).effectIndex;
                                     Effect.transform.position = hit[i].transform.position + Vector3.up * 0.5f;
                                     Effect.transform.SetParent(null);
               
@@ -1490,7 +1485,7 @@ namespace SydaTia.Game
                                 // The last child of a grass tile may hold a skill-3 effect. It is
                                 // returned to the pool before the tile is hidden, so the effect is
                                 // not lost with DeathGrass.
-                                if (transform.GetChild(transform.childCount - 1).transform.childCount > 0)
+                                if (transform.GetChild(transform.childCount - 1).childCount > 0)
                                 {
                                     transform.GetChild(transform.childCount - 1).GetChild(0).gameObject.SetActive(false);
                                     transform.GetChild(transform.childCount - 1).GetChild(0).SetParent(GrassSkill003Root.transform);
@@ -1572,7 +1567,7 @@ namespace SydaTia.Game
                 //释放技能3的锄草 
                 while (Skill003EffectInUse.Count > 0)
                 {
-                    Skill003EffectInUse[0].gameObject.SetActive(false);
+                    Skill003EffectInUse[0].SetActive(false);
                     Skill003EffectInUse.RemoveAt(0);
                 }
                 Skill3 = 0;
@@ -1630,13 +1625,13 @@ namespace SydaTia.Game
 
             EasyTouch.On_Swipe += On_Swipe;
 
-            Camera.transform.localPosition = new Vector3(-141f, 7.13f, -12.1f); ;
+            Camera.transform.localPosition = new Vector3(-141f, 7.13f, -12.1f);
 
             for (int i = 0; i < GardenObj.transform.childCount; i++)
             {
                 // Garden child i is shown when GardenLevel is at least i, so child 0 is always
                 // shown.
-                GardenObj.transform.GetChild(i).gameObject.SetActive((DataClassHandler<GameData>.data.gardenData.GardenLevel >= i));
+                GardenObj.transform.GetChild(i).gameObject.SetActive(DataClassHandler<GameData>.data.gardenData.GardenLevel >= i);
             }
         }
 
