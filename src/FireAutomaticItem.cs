@@ -25,7 +25,7 @@ namespace SydaTia.Game
 
         private void Start()
         {
-            UpgradeBtn.onClick.AddListener(OnGrassAddLv);
+            UpgradeBtn.onClick.AddListener(OnFireAutoAddLv);
             m_FreeAdReward.onClick.AddListener(ShowFreeAD);
             m_GroundImg.GetComponentInChildren<Text>().text = TDLanguageTable.Get("UI_Tip1");
         }
@@ -34,14 +34,14 @@ namespace SydaTia.Game
         {
             TSingleton<EventSystem>.S.Register(EventID.OnCoinsAdd, OnCoinAddUpdateBtnUI);
             TSingleton<EventSystem>.S.Register(EventID.OnFireAutoUnlock, OnFireAutoUnlock);
-            TSingleton<EventSystem>.S.Register(EventID.OnAddGroundLv, OnOnAddGroundLv);
+            TSingleton<EventSystem>.S.Register(EventID.OnAddGroundLv, OnAddGroundLv);
         }
 
         private void OnDisable()
         {
             TSingleton<EventSystem>.S.UnRegister(EventID.OnCoinsAdd, OnCoinAddUpdateBtnUI);
             TSingleton<EventSystem>.S.UnRegister(EventID.OnFireAutoUnlock, OnFireAutoUnlock);
-            TSingleton<EventSystem>.S.UnRegister(EventID.OnAddGroundLv, OnOnAddGroundLv);
+            TSingleton<EventSystem>.S.UnRegister(EventID.OnAddGroundLv, OnAddGroundLv);
         }
         
         public void InitUI()
@@ -51,7 +51,7 @@ namespace SydaTia.Game
             m_FreeAdReward.transform.GetChild(0).GetComponent<Text>().text = TDLanguageTable.Get("Button_Free");
             UpdateUnlockImg(!DataClassHandler<GameData>.data.fireAutomaticData.IsUnlock);
             UpdateUI();
-            ChangeBntUI();
+            ChangeBtnUI();
             OnIsGround();
         }
         private void OnCoinAddUpdateBtnUI(int key, params object[] param)
@@ -75,10 +75,10 @@ namespace SydaTia.Game
                 {
                     return;
                 }
-                ChangeBntUI();
+                ChangeBtnUI();
             }
         }
-        private void OnGrassAddLv()
+        private void OnFireAutoAddLv()
         {
             if (OnIsMaxLv())
             {
@@ -94,7 +94,7 @@ namespace SydaTia.Game
                 DataClassHandler<GameData>.data.fireAutomaticData.AddFireAutoLv();   
             }
             UpdateUI();
-            ChangeBntUI();
+            ChangeBtnUI();
             OnIsGround();
         }
         
@@ -122,7 +122,7 @@ namespace SydaTia.Game
                .SetOnAdShowResultCallback((isShowSuccess, isRewardSuccess, isClick, rewardID) =>
                {
                    // Watch count rises even at max level, but the level does not.
-                   if (isShowSuccess && isRewardSuccess != false)
+                   if (isShowSuccess && isRewardSuccess)
                    {
                        DataClassHandler<GameData>.data.AddTotalWatchADCount();
                        // At max level the button stays non-interactable.
@@ -133,7 +133,7 @@ namespace SydaTia.Game
                        m_FreeAdReward.interactable = true;
                        DataClassHandler<GameData>.data.fireAutomaticData.AddFireAutoLv();
                        UpdateUI();
-                       ChangeBntUI();
+                       ChangeBtnUI();
                        OnIsGround();
                        DataClassHandler<GameData>.data.AddWatchCont();
                        TMonoSingleton<GameCtrl>.S.FreeLevelUpDown();
@@ -151,14 +151,14 @@ namespace SydaTia.Game
         private void OnFireAutoUnlock(int key, params object[] param)
         {   
             UpdateUnlockImg(false);
-            ChangeBntUI();
+            ChangeBtnUI();
         }
         private void UpdateUnlockImg(bool isUnlock )
         {
             BlackImg.gameObject.SetActive(isUnlock);
             LockImg.gameObject.SetActive(isUnlock);
         }
-        private void ChangeBntUI()
+        private void ChangeBtnUI()
         {
             if(!DataClassHandler<GameData>.data.fireAutomaticData.IsUnlock)
             {
@@ -187,7 +187,7 @@ namespace SydaTia.Game
                 m_FreeAdReward.gameObject.SetActive(false);  
             }
         }
-        private void OnOnAddGroundLv(int key, params object[] param)
+        private void OnAddGroundLv(int key, params object[] param)
         {
             // param[0] must be the new ground level as a boxed int.
             if(param == null|| param.Length<=0)

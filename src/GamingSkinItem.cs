@@ -157,7 +157,7 @@ namespace SydaTia.Game
                 btnUse.gameObject.SetActive(data.unlock);
                 // The skin in use shows "InUse" and its button is disabled.
                 txtBtnUse.text = DataClassHandler<GameData>.data.skinData.usingId != m_Index ? "Use" : "InUse";
-                btnUse.interactable = DataClassHandler<GameData>.data.skinData.usingId != m_Index ? true : false;
+                btnUse.interactable = DataClassHandler<GameData>.data.skinData.usingId != m_Index;
 
                 btnUnlock.gameObject.SetActive(!data.unlock);
 
