@@ -135,7 +135,7 @@ namespace SydaTia.Game
                     cell.transform.DOMove(TargetPos.position, 0.3f).SetEase(Ease.InOutSine).OnComplete(()=> 
                     {
                         TMonoSingleton<GameObjectPoolMgr>.S.Recycle(cell);
-                        DataClassHandler<GameData>.data.AddDiamonNum(1);
+                        DataClassHandler<GameData>.data.AddDiamondNum(1);
                     });
                 }, Random.Range(0f, 0.4f));
             }

@@ -135,7 +135,7 @@ namespace SydaTia.Game
                        UpdateUI();
                        ChangeBtnUI();
                        OnIsGround();
-                       DataClassHandler<GameData>.data.AddWatchCont();
+                       DataClassHandler<GameData>.data.AddWatchCount();
                        TMonoSingleton<GameCtrl>.S.FreeLevelUpDown();
 
                    }

@@ -1030,9 +1030,9 @@ namespace SydaTia.Game
 
             if (TDMission.id == 1 && TDGroundTable.GetData(DataClassHandler<GameData>.data.GetGroundLv()).iD == 1)
             {
-                DataClassHandler<GameData>.data.GetSkillDataList()[2].SetIsOnlock();
-                DataClassHandler<GameData>.data.GetSkillDataList()[1].SetIsOnlock();
-                DataClassHandler<GameData>.data.GetSkillDataList()[0].SetIsOnlock();
+                DataClassHandler<GameData>.data.GetSkillDataList()[2].SetIsUnlock();
+                DataClassHandler<GameData>.data.GetSkillDataList()[1].SetIsUnlock();
+                DataClassHandler<GameData>.data.GetSkillDataList()[0].SetIsUnlock();
                 DataClassHandler<GameData>.data.GetAttributeDataList()[0].SetIsUnlock();
             }
 

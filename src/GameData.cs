@@ -107,12 +107,12 @@ namespace SydaTia.Game
             TotalWatchADCount++;
         }
 
-        public void AddWatchCont()
+        public void AddWatchCount()
         {
             WatchCount++;
         }
 
-        public void AddDiamonNum(int num)
+        public void AddDiamondNum(int num)
         {
             DiamondNum += num;
         }
@@ -329,7 +329,7 @@ namespace SydaTia.Game
         {
             public bool IsUnlock { get; private set; }
 
-            public void SetIsOnlock()
+            public void SetIsUnlock()
             {
                 IsUnlock = true;
             }
