@@ -279,9 +279,6 @@ namespace SydaTia.Game
                 Log.e("PlayerInfoMgr.data.skinData.GetSkinLvlData(PlayerInfoMgr.data.skinData.usingId).lvl == null");
             }
 
-            // Each skin level adds 10%: level 3 gives a 1.3 factor.
-            SkinAdd = DataClassHandler<GameData>.data.skinData.GetSkinLvlData(DataClassHandler<GameData>.data.skinData.usingId).lvl * 0.1f + 1;
-
             GrassSkill003Root = new GameObject();
             GrassSkill003Root.name = "GrassSkill003Root";
 
@@ -1019,6 +1016,7 @@ namespace SydaTia.Game
         /// </summary>
         public void CreatGrass(bool flag = false)
         {
+            // Each skin level adds 10%: level 3 gives a 1.3 factor.
             SkinAdd = DataClassHandler<GameData>.data.skinData.GetSkinLvlData(DataClassHandler<GameData>.data.skinData.usingId).lvl * 0.1f + 1;
 
             if (GamingPanel != null)
@@ -1117,7 +1115,7 @@ namespace SydaTia.Game
                     // Every 20th grass of the 625 gets a skill-3 effect on boss levels or while
                     // skill-3 time remains, but only when flag is true. That makes 31 effects per
                     // grid, under the 35 pooled in InitMgr.
-                    if ((IsBossLevel && grassCount % 20 == 0 && flag) || (DataClassHandler<GameData>.data.GetSkill003DurTime() > 0 && grassCount % 20 == 0 && flag))
+                    if (flag && grassCount % 20 == 0 && (IsBossLevel || DataClassHandler<GameData>.data.GetSkill003DurTime() > 0))
                     {
                         GameObject Effect = GetSkill003GrassEffect();
                         Effect.SetActive(true);
