@@ -1218,6 +1218,8 @@ namespace SydaTia.Game
             }
             MainShooter.IsAuto = false;
             MainShooter.OutSpeed = false;
+            MainShooter.CDTime = 0.2f;
+            MainShooter.TapCDTime = 0.1f;
             SkillExcute = false;
             Skill1 = 0;
             Skill2 = 0;
@@ -1332,6 +1334,7 @@ namespace SydaTia.Game
 
                 Skill1 = 0;
                 MainShooter.CDTime = 0.2f;
+                MainShooter.TapCDTime = 0.1f;
                 MainShooter.OutSpeed = false;
             });
 

@@ -61,6 +61,7 @@ namespace Tests
             Play.Frames(30 * game.SkillCDList[0]);
             Assert.False(game.MainShooter.IsAuto);
             Assert.Equal(0.2f, game.MainShooter.CDTime);
+            Assert.Equal(0.1f, game.MainShooter.TapCDTime);
             int cut = game.DeathGrass.transform.childCount;
             Play.Frames(30);
             Assert.Equal(cut, game.DeathGrass.transform.childCount);
@@ -72,6 +73,8 @@ namespace Tests
             Play.Frames(30);
             Assert.False(game.MainShooter.IsAuto);
             Assert.Equal(0, game.Skill1);
+            Assert.Equal(0.2f, game.MainShooter.CDTime);
+            Assert.Equal(0.1f, game.MainShooter.TapCDTime);
             Assert.Equal(cut, game.DeathGrass.transform.childCount);
         }
 
