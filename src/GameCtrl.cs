@@ -257,8 +257,7 @@ namespace SydaTia.Game
             {
                 LawnMower = new Car("LawnMower_001", 1f, new Vector3(-6.479f, 0f, -0.879f), new Vector3(0, 45, 0));
 
-                int UsingID = DataClassHandler<GameData>.data.mowerData.usingId;
-                SetCarTexture(UsingID);
+                SetCarTexture(DataClassHandler<GameData>.data.mowerData.usingId);
 
             }
 
@@ -323,10 +322,8 @@ namespace SydaTia.Game
 
             for (int i = 0;i < 50;i ++)
             {
-                GameObject Effect = null;
-
                 //        Coin Show Effect
-                Effect = GameObject.Instantiate(Resources.Load("CoinShow")) as GameObject;
+                GameObject Effect = GameObject.Instantiate(Resources.Load("CoinShow")) as GameObject;
                 CoinShowEffectList.Add(Effect);
                 Effect.transform.SetParent(CoinShowEffectRoot.transform);
                 Effect.transform.localPosition = Vector3.zero;
@@ -556,7 +553,7 @@ namespace SydaTia.Game
             UnityEngine.Object.Destroy(FloorMat);
             CreatGrass(true);
 
-            ProcessFunction pf = new ProcessFunction(0f, 0f, 1f, 1f, (float t) =>
+            new ProcessFunction(0f, 0f, 1f, 1f, (float t) =>
             {
                 Floor.transform.localPosition = Vector3.Lerp(S, E, t);
             }, () =>
@@ -640,7 +637,7 @@ namespace SydaTia.Game
 
             CreatGrass(true);
 
-            ProcessFunction pf = new ProcessFunction(0f, 0f, 1f, 1f, (float t) =>
+            new ProcessFunction(0f, 0f, 1f, 1f, (float t) =>
             {
                 Floor.transform.localPosition = Vector3.Lerp(S, E, t);
             }, () =>
@@ -720,7 +717,7 @@ namespace SydaTia.Game
             Vector3 E = new Vector3(-1.35f, 6.43f, -9.49f);
             Vector3 SS = BoxModel.transform.localScale;
             Vector3 EE = new Vector3(0.02f, 0.03f, 0.02f);
-            ProcessFunction pf = new ProcessFunction(0f, 0f, 1f, 0.3f, (float t) =>
+            new ProcessFunction(0f, 0f, 1f, 0.3f, (float t) =>
             {
                 if (BoxModel != null)
                 {
@@ -736,7 +733,7 @@ namespace SydaTia.Game
 
                 // The chest reward is base coin times 25 times the table multiple at
                 // BoxValueIndex, and it is stored as a string.
-                String tips = (GetBaseCoin() * 25 * TDBoxValueTable.GetData(TMonoSingleton<GameCtrl>.S.BoxValueIndex).multiple).ToString();
+                String tips = (GetBaseCoin() * 25 * TDBoxValueTable.GetData(BoxValueIndex).multiple).ToString();
 
                 DataClassHandler<GameData>.data.AddBoxCountList(tips);
                 IsBoxing = false;
@@ -825,7 +822,7 @@ namespace SydaTia.Game
 
             CreatGrass(true);
 
-            ProcessFunction pf = new ProcessFunction(0f, 0f, 1f, 1f, (float t) =>
+            new ProcessFunction(0f, 0f, 1f, 1f, (float t) =>
             {
                 Floor.transform.localPosition = Vector3.Lerp(S, E, t);
             }, () =>
@@ -877,8 +874,6 @@ namespace SydaTia.Game
             //提示界面 晋升到二层
 
             int CurFloor = DataClassHandler<GameData>.data.BoxData.GetCurFloor();
-
-            int CurBox = DataClassHandler<GameData>.data.BoxData.GetCurBox();
 
             if(CurFloor == 2 && DataClassHandler<GameData>.data.fireManualData.IsUnlock == false)
             {
@@ -1158,7 +1153,7 @@ namespace SydaTia.Game
             //播放相应的特效
             GameObject Effect = UnityExtensions.LoadRes("Skill");
             Effect.transform.position = MainShooter.m_Model.transform.position;
-            ProcessFunction pf = new ProcessFunction(1, () => {
+            new ProcessFunction(1, () => {
                 DestroyObj(Effect);
             });
         }
@@ -1264,17 +1259,17 @@ namespace SydaTia.Game
 
             // The fly-in coin effect is shown only while a multiplier is active and a hit
             // transform was given. Without a transform, coins are still added.
-            if (TMonoSingleton<GameCtrl>.S.AddPer != 0 && transform != null)
+            if (AddPer != 0 && transform != null)
             {
                 //击中金币特效
-                GameObject CoinEffect = TMonoSingleton<GameCtrl>.S.GetCoinEffect();
+                GameObject CoinEffect = GetCoinEffect();
                 CoinEffect.transform.position = transform.position + Vector3.up * 0.5f;
                 CoinEffect.transform.SetParent(null);
                 CoinEffect.SetActive(true);
-                ProcessFunction pf = new ProcessFunction(1f, () =>
+                new ProcessFunction(1f, () =>
                 {
                     //收到金币飞入的特效
-                    CoinEffect.transform.SetParent(TMonoSingleton<GameCtrl>.S.CoinEffectRoot.transform);
+                    CoinEffect.transform.SetParent(CoinEffectRoot.transform);
                     CoinEffect.SetActive(false);
                 });
             }
@@ -1358,7 +1353,7 @@ namespace SydaTia.Game
             //光柱 起至生成光柱 保持伴生=》减小光柱范围=》10pre to wait =》delay 光柱消失
 
             int dir = 1;
-            TMonoSingleton<GameCtrl>.S.SkillExcute = true;
+            SkillExcute = true;
 
             Skill002PFSub = null;
 
@@ -1383,7 +1378,7 @@ namespace SydaTia.Game
                     //退出界面摧毁
                     Skill2 = 0;
                     isSkill003 = false;
-                    TMonoSingleton<GameCtrl>.S.SkillExcute = false;
+                    SkillExcute = false;
                     Skill002PF.StopKeepUpdate();
                     Skill002ExcuteCount = -1;
                     DestroyObj(Lazer);
@@ -1416,10 +1411,8 @@ namespace SydaTia.Game
                         //产生光柱
                         Skill002Ray = new Ray(Lazer1.transform.position, Lazer1.transform.GetChild(0).position);
 
-                        RaycastHit[] hit;
-
                         // The sweep ray hits only the Grass and Box layers and reaches 20 units.
-                        hit = Physics.RaycastAll(Skill002Ray, 20, 1 << LayerMask.NameToLayer("Grass") | 1 << LayerMask.NameToLayer("Box"));
+                        RaycastHit[] hit = Physics.RaycastAll(Skill002Ray, 20, 1 << LayerMask.NameToLayer("Grass") | 1 << LayerMask.NameToLayer("Box"));
 
                         for (int i = 0; i < hit.Length; i++)
                         {
@@ -1428,7 +1421,7 @@ namespace SydaTia.Game
                                 GetBox();
                             }
 
-                            TMonoSingleton<GameCtrl>.S.AddCoin(hit[i].transform.childCount, hit[i].transform);
+                            AddCoin(hit[i].transform.childCount, hit[i].transform);
                             // EffectCoinLimit throttles the coin pop effect to one in every 15
                             // hits. EffectCountLimit throttles the grass effect to one in every 3
                             // hits. Both start at 0, so the first hit always shows both effects.
@@ -1436,7 +1429,7 @@ namespace SydaTia.Game
                             if (EffectCoinLimit <= 0)
                             {
                                 EffectCoinLimit = 15;//限定生成的数量
-                                var Effect = TMonoSingleton<GameCtrl>.S.GetCoinShowEffect();
+                                var Effect = GetCoinShowEffect();
                                 if (Effect != null)
                                 {
                                     Effect.SetActive(true);
@@ -1444,12 +1437,12 @@ namespace SydaTia.Game
                                     Effect.transform.position = s;
                                     Effect.transform.SetParent(null);
                                     Vector3 e = new Vector3(-0.38f, 5.82f, -7.55f);
-                                    ProcessFunction pf = new ProcessFunction(0f, 0f, 1f, 1f, (float c) =>
+                                    new ProcessFunction(0f, 0f, 1f, 1f, (float c) =>
                                     {
                                         Effect.transform.position = Vector3.Lerp(s, e, c);
                                     }, () =>
                                     {
-                                        Effect.transform.SetParent(TMonoSingleton<GameCtrl>.S.GrassEffectRoot.transform);
+                                        Effect.transform.SetParent(GrassEffectRoot.transform);
                                         Effect.SetActive(false);
                                     });
                                 }
@@ -1467,7 +1460,7 @@ namespace SydaTia.Game
                                     Effect.transform.SetParent(null);
               
                                     //销毁
-                                    ProcessFunction pf = new ProcessFunction(1f, () =>
+                                    new ProcessFunction(1f, () =>
                                     {
                                         Effect.transform.SetParent(GrassEffectRoot.transform);
                                         for (int j = 0; j < Effect.transform.childCount; j++)
@@ -1522,7 +1515,7 @@ namespace SydaTia.Game
                         }
                         // Passing true forces the level transition even though IsCanUpdate was
                         // cleared for the sweep.
-                        TMonoSingleton<GameCtrl>.S.UpGround2Creat(true);
+                        UpGround2Creat(true);
 
                         // dir flips after each sweep, so the next sweep goes back the other way.
                         dir = -dir;
@@ -1555,7 +1548,7 @@ namespace SydaTia.Game
             // effects. Callers that pass true skip both the rebuild and the achievement count.
             if (flag == false)
             {
-                TMonoSingleton<GameCtrl>.S.ChangeFloor(DataClassHandler<GameData>.data.GetGroundLv());
+                ChangeFloor(DataClassHandler<GameData>.data.GetGroundLv());
 
                 DataClassHandler<GameData>.data.myAchievementData.AddValue(1);
             }

@@ -282,19 +282,10 @@ namespace SydaTia.Game
         public class BoxFloorData
         {
             private int m_CurFloor = 1;
-            private int m_CurBox = 0;
 
             public int GetCurFloor()
             {
                 return m_CurFloor;
-            }
-
-            /// <summary>
-            /// The chest on the current floor; no caller moves it, so it stays 0.
-            /// </summary>
-            public int GetCurBox()
-            {
-                return m_CurBox;
             }
 
             public void AddFloor()
