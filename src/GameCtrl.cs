@@ -513,15 +513,15 @@ namespace SydaTia.Game
         //计算每个金币的基础值
         public BigInteger GetBaseCoin()
         {
-            Qarth.BigInteger bs = new Qarth.BigInteger(TDGroundTable.GetData(DataClassHandler<GameData>.data.GetGroundLv()).baseValue);
-            Qarth.BigInteger gv = new Qarth.BigInteger(TDValueTable.GetData(DataClassHandler<GameData>.data.grassvalueData.GrassValueLv).value);
-            Qarth.BigInteger fa = new Qarth.BigInteger(TDAutoStrengthTable.GetData(DataClassHandler<GameData>.data.fireAutomaticData.FireAutoLv).strength);
-            Qarth.BigInteger gs = new Qarth.BigInteger(TDGroundTable.GetData(DataClassHandler<GameData>.data.GetGroundLv()).strength);
-            Qarth.BigInteger ge = new Qarth.BigInteger(TDGardenTable.GetData(DataClassHandler<GameData>.data.gardenData.GardenLevel).value);
+            Qarth.BigInteger baseValue = new Qarth.BigInteger(TDGroundTable.GetData(DataClassHandler<GameData>.data.GetGroundLv()).baseValue);
+            Qarth.BigInteger grassValue = new Qarth.BigInteger(TDValueTable.GetData(DataClassHandler<GameData>.data.grassvalueData.GrassValueLv).value);
+            Qarth.BigInteger autoStrength = new Qarth.BigInteger(TDAutoStrengthTable.GetData(DataClassHandler<GameData>.data.fireAutomaticData.FireAutoLv).strength);
+            Qarth.BigInteger groundStrength = new Qarth.BigInteger(TDGroundTable.GetData(DataClassHandler<GameData>.data.GetGroundLv()).strength);
+            Qarth.BigInteger gardenValue = new Qarth.BigInteger(TDGardenTable.GetData(DataClassHandler<GameData>.data.gardenData.GardenLevel).value);
             // The order of steps matters with integer division: base * value * autoStrength is
             // divided by ground strength before the garden factor is applied. Moving the division
             // earlier would truncate more.
-            return bs * gv * fa / gs * ge;
+            return baseValue * grassValue * autoStrength / groundStrength * gardenValue;
         }
 
         /// <summary>
@@ -733,9 +733,9 @@ namespace SydaTia.Game
 
                 // The chest reward is base coin times 25 times the table multiple at
                 // BoxValueIndex, and it is stored as a string.
-                String tips = (GetBaseCoin() * 25 * TDBoxValueTable.GetData(BoxValueIndex).multiple).ToString();
+                string reward = (GetBaseCoin() * 25 * TDBoxValueTable.GetData(BoxValueIndex).multiple).ToString();
 
-                DataClassHandler<GameData>.data.AddBoxCountList(tips);
+                DataClassHandler<GameData>.data.AddBoxCountList(reward);
                 IsBoxing = false;
             });
         }
@@ -1246,7 +1246,7 @@ namespace SydaTia.Game
             UnityEngine.Object.Destroy(obj);
         }
 
-        public void AddCoin(int num, Transform transform = null)
+        public void AddCoin(int num, Transform tile = null)
         {
             if (IsBossLevel == true)
             {
@@ -1258,12 +1258,12 @@ namespace SydaTia.Game
             PlayerInfoMgr.AddExp(num);
 
             // The fly-in coin effect is shown only while a multiplier is active and a hit
-            // transform was given. Without a transform, coins are still added.
-            if (AddPer != 0 && transform != null)
+            // tile was given. Without a tile, coins are still added.
+            if (AddPer != 0 && tile != null)
             {
                 //击中金币特效
                 GameObject CoinEffect = GetCoinEffect();
-                CoinEffect.transform.position = transform.position + Vector3.up * 0.5f;
+                CoinEffect.transform.position = tile.position + Vector3.up * 0.5f;
                 CoinEffect.transform.SetParent(null);
                 CoinEffect.SetActive(true);
                 new ProcessFunction(1f, () =>
@@ -1274,16 +1274,15 @@ namespace SydaTia.Game
                 });
             }
 
-            Qarth.BigInteger bs = new Qarth.BigInteger(TDGroundTable.GetData(DataClassHandler<GameData>.data.GetGroundLv()).baseValue);
-            Qarth.BigInteger gv = new Qarth.BigInteger(TDValueTable.GetData(DataClassHandler<GameData>.data.grassvalueData.GrassValueLv).value);
-            Qarth.BigInteger gs = bs * gv;
-            Qarth.BigInteger cn = gs * num;
+            Qarth.BigInteger baseValue = new Qarth.BigInteger(TDGroundTable.GetData(DataClassHandler<GameData>.data.GetGroundLv()).baseValue);
+            Qarth.BigInteger grassValue = new Qarth.BigInteger(TDValueTable.GetData(DataClassHandler<GameData>.data.grassvalueData.GrassValueLv).value);
+            Qarth.BigInteger coins = baseValue * grassValue * num;
             // The multiplier is rounded to a whole number with "f0". For example AddPer 2 plus
             // SkinAdd 1 gives 3. CreatGrass sets SkinAdd from the skin in use for each grid.
             Qarth.BigInteger mult = new Qarth.BigInteger((AddPer + SkinAdd).ToString("f0"));
 
-            Qarth.BigInteger pl = new Qarth.BigInteger(TDGardenTable.GetData(DataClassHandler<GameData>.data.gardenData.GardenLevel).value);
-            PlayerInfoMgr.AddCoins(cn * mult * pl);
+            Qarth.BigInteger gardenValue = new Qarth.BigInteger(TDGardenTable.GetData(DataClassHandler<GameData>.data.gardenData.GardenLevel).value);
+            PlayerInfoMgr.AddCoins(coins * mult * gardenValue);
         }
 
         /// <summary>
@@ -1412,16 +1411,16 @@ namespace SydaTia.Game
                         Skill002Ray = new Ray(Lazer1.transform.position, Lazer1.transform.GetChild(0).position);
 
                         // The sweep ray hits only the Grass and Box layers and reaches 20 units.
-                        RaycastHit[] hit = Physics.RaycastAll(Skill002Ray, 20, 1 << LayerMask.NameToLayer("Grass") | 1 << LayerMask.NameToLayer("Box"));
+                        RaycastHit[] hits = Physics.RaycastAll(Skill002Ray, 20, 1 << LayerMask.NameToLayer("Grass") | 1 << LayerMask.NameToLayer("Box"));
 
-                        for (int i = 0; i < hit.Length; i++)
+                        for (int i = 0; i < hits.Length; i++)
                         {
-                            if (hit[i].collider.tag == "Box")
+                            if (hits[i].collider.tag == "Box")
                             {
                                 GetBox();
                             }
 
-                            AddCoin(hit[i].transform.childCount, hit[i].transform);
+                            AddCoin(hits[i].transform.childCount, hits[i].transform);
                             // EffectCoinLimit throttles the coin pop effect to one in every 15
                             // hits. EffectCountLimit throttles the grass effect to one in every 3
                             // hits. Both start at 0, so the first hit always shows both effects.
@@ -1433,7 +1432,7 @@ namespace SydaTia.Game
                                 if (Effect != null)
                                 {
                                     Effect.SetActive(true);
-                                    Vector3 s = hit[i].transform.position + Vector3.up * 0.5f;
+                                    Vector3 s = hits[i].transform.position + Vector3.up * 0.5f;
                                     Effect.transform.position = s;
                                     Effect.transform.SetParent(null);
                                     Vector3 e = new Vector3(-0.38f, 5.82f, -7.55f);
@@ -1456,7 +1455,7 @@ namespace SydaTia.Game
                                 if (Effect != null)
                                 {
                                     Effect.SetActive(true);
-                                    Effect.transform.position = hit[i].transform.position + Vector3.up * 0.5f;
+                                    Effect.transform.position = hits[i].transform.position + Vector3.up * 0.5f;
                                     Effect.transform.SetParent(null);
               
                                     //销毁
@@ -1473,20 +1472,20 @@ namespace SydaTia.Game
                                 EffectCountLimit = 3;
                             }
 
-                            Transform transform = hit[i].transform;
-                            if (transform != null && transform.childCount > 0)
+                            Transform tile = hits[i].transform;
+                            if (tile != null && tile.childCount > 0)
                             {
                                 // The last child of a grass tile may hold a skill-3 effect. It is
                                 // returned to the pool before the tile is hidden, so the effect is
                                 // not lost with DeathGrass.
-                                if (transform.GetChild(transform.childCount - 1).childCount > 0)
+                                if (tile.GetChild(tile.childCount - 1).childCount > 0)
                                 {
-                                    transform.GetChild(transform.childCount - 1).GetChild(0).gameObject.SetActive(false);
-                                    transform.GetChild(transform.childCount - 1).GetChild(0).SetParent(GrassSkill003Root.transform);
+                                    tile.GetChild(tile.childCount - 1).GetChild(0).gameObject.SetActive(false);
+                                    tile.GetChild(tile.childCount - 1).GetChild(0).SetParent(GrassSkill003Root.transform);
                                     //更改草节点
                                 }
-                                transform.gameObject.SetActive(false);
-                                transform.SetParent(DeathGrass.transform);
+                                tile.gameObject.SetActive(false);
+                                tile.SetParent(DeathGrass.transform);
                             }
                             else
                             {
@@ -1503,11 +1502,11 @@ namespace SydaTia.Game
                             {
                                 if (GrassRoot.transform.GetChild(i).childCount > 0)
                                 {
-                                    int index = GrassRoot.transform.GetChild(i).childCount;
-                                    if (GrassRoot.transform.GetChild(i).GetChild(index - 1).childCount > 0)
+                                    int childCount = GrassRoot.transform.GetChild(i).childCount;
+                                    if (GrassRoot.transform.GetChild(i).GetChild(childCount - 1).childCount > 0)
                                     {
-                                        GrassRoot.transform.GetChild(i).GetChild(index - 1).GetChild(0).gameObject.SetActive(false);
-                                        GrassRoot.transform.GetChild(i).GetChild(index - 1).GetChild(0).SetParent(GrassSkill003Root.transform);
+                                        GrassRoot.transform.GetChild(i).GetChild(childCount - 1).GetChild(0).gameObject.SetActive(false);
+                                        GrassRoot.transform.GetChild(i).GetChild(childCount - 1).GetChild(0).SetParent(GrassSkill003Root.transform);
                                     }
                                 }
 
@@ -1530,9 +1529,9 @@ namespace SydaTia.Game
         /// 技能三 协程 Grass生成方法有所区别 处理一次即可 时间监测渲染先行累加
         /// 增加60倍
         /// </summary>
-        public void Skill003(float Time, bool flag = false)
+        public void Skill003(float duration, bool flag = false)
         {
-            if (Time <= 0)
+            if (duration <= 0)
             {
                 return;
             }
@@ -1553,7 +1552,7 @@ namespace SydaTia.Game
                 DataClassHandler<GameData>.data.myAchievementData.AddValue(1);
             }
 
-            Skill003PF = new ProcessFunction(0f, 0f, 1f, Time, (float f) => {
+            Skill003PF = new ProcessFunction(0f, 0f, 1f, duration, (float f) => {
                 Skill3 = 1;
                 AddPer = 2;
 
