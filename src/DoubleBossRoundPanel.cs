@@ -84,9 +84,8 @@ namespace SydaTia.Game
         private void OnClickADBtn()
         {
             Debug.Log("2022------SydaTia.Game-------OnClickADBtn");
-            var AdInterface = TSingleton<AdsMgr>.S.GetAdInterface("Reward0");
             // With no ad ready, only a tip is shown and the panel stays open for another try.
-            if (!AdInterface.isAdReady)
+            if (!TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
             {
                 TSingleton<FloatMessage>.S.ShowMsg(TDLanguageTable.Get("UI_Tip2"));
                 return;

@@ -169,8 +169,7 @@ namespace SydaTia.Game
             {
                 // When short of coins, there is a 50% chance of offering a free ad, and only if an
                 // ad is ready and GameCtrl allows a free level-up.
-                int num = Random.Range(0, 2);
-            if (num == 0 && TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady && TMonoSingleton<GameCtrl>.S.IsCanFreeLevelUp)
+                if (Random.Range(0, 2) == 0 && TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady && TMonoSingleton<GameCtrl>.S.IsCanFreeLevelUp)
                 {
                     m_FreeAdReward.gameObject.SetActive(true);
                     m_MaskBtnImg.gameObject.SetActive(false);
@@ -206,9 +205,8 @@ namespace SydaTia.Game
         }
         private void OnIsGround()
         {
-            int GroundLv = DataClassHandler<GameData>.data.GetGroundLv();
             // This only shows the tip; hiding it is left to the ground-level event.
-            if(GroundLv< TDAutoStrengthTable.GetData(DataClassHandler<GameData>.data.fireAutomaticData.FireAutoLv).ground)
+            if(DataClassHandler<GameData>.data.GetGroundLv()< TDAutoStrengthTable.GetData(DataClassHandler<GameData>.data.fireAutomaticData.FireAutoLv).ground)
             {
                 m_GroundImg.gameObject.SetActive(true);
             }

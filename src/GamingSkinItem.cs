@@ -76,9 +76,8 @@ namespace SydaTia.Game
 
         private void OnClickUpgrade()
         {
-            var AdInterface = TSingleton<AdsMgr>.S.GetAdInterface("Reward0");
             // With no ad ready, the click is ignored with no message.
-            if (!AdInterface.isAdReady)
+            if (!TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
             {
                 return;
             }
@@ -113,8 +112,7 @@ namespace SydaTia.Game
                 }
                 else
                 {
-                    var AdInterface = TSingleton<AdsMgr>.S.GetAdInterface("Reward0");
-                    if (!AdInterface.isAdReady)
+                    if (!TSingleton<AdsMgr>.S.GetAdInterface("Reward0").isAdReady)
                     {
                         return;
                     }
